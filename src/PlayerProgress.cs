@@ -1,0 +1,200 @@
+using UnityEngine;
+using UnityEngine.UI;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+/// <summary>
+/// Loads, updates and saves XP, level and credits. It answers level, rank and credit requests from
+/// other components through static events.
+/// </summary>
+public class PlayerProgress : MonoBehaviour 
+{
+	public AudioManager audioManager;
+
+	/// <summary>
+	/// Indexed by playerLevel, so nextLevel and rankName need an entry for every level the player
+	/// can reach.
+	/// </summary>
+	public int[] nextLevel; // the array with all the xp values for each level
+
+	public string[] rankName; // just a list of the rank titles
+
+	public Text creditText;
+	public Text creditAmountText;
+	public Text globalCreditAmountText;
+
+	private ObscuredInt playerXP = 0; // player's current xp (PlayerPrefs)
+	private ObscuredInt playerLevel = 0; // player's current level (PlayerPrefs)
+
+	private ObscuredInt credits = 0;
+
+	private ObscuredInt tempXP; // used to display the xp bar moving
+	private ObscuredInt tempLevel; // used to display the xp bar moving
+
+	public delegate void DisplayXP(int level, int xp, int nextLevel, string rank, int xpGained);
+	/// <summary>
+	/// Fires the event to update the current xp on the xp bar.
+	/// </summary>
+	public static event DisplayXP UpdateXP;
+	public static event DisplayXP GainXP;
+
+	private void OnEnable()
+	{
+		Scoreboard.AddXP += new Scoreboard.IncreaseXP(addXP);
+		GameManager.EditMyRival += new GameManager.GameStates(updateXP);
+		GameManager.UnlockCards +=new GameManager.GameStates(updateXP);
+		LevelDisplay.GetNextLevel += new LevelDisplay.LevelUp(returnLevel);
+		LevelDisplay.GetNextRank += new LevelDisplay.RankUp(returnRank);
+		LevelDisplay.AddCredit += new LevelDisplay.Credits(addCredit);
+		CardObject.unlockObject += new CardObject.CreditCheck(checkCredits);
+		UnityAds.AddXP += new UnityAds.Reward(addXP);
+		UnityAds.AddCredit += new UnityAds.Reward(addCredit);
+		UnityIAP.AddCredit += new UnityIAP.ConsumableIAP(addCredit);
+	}
+
+	private void OnDisable()
+	{
+		Scoreboard.AddXP -= new Scoreboard.IncreaseXP(addXP);
+		GameManager.EditMyRival -= new GameManager.GameStates(updateXP);
+		GameManager.UnlockCards -= new GameManager.GameStates(updateXP);
+		LevelDisplay.GetNextLevel -= new LevelDisplay.LevelUp(returnLevel);
+		LevelDisplay.GetNextRank -= new LevelDisplay.RankUp(returnRank);
+		LevelDisplay.AddCredit -= new LevelDisplay.Credits(addCredit);
+		CardObject.unlockObject -= new CardObject.CreditCheck(checkCredits);
+		UnityAds.AddXP -= new UnityAds.Reward(addXP);
+		UnityAds.AddCredit -= new UnityAds.Reward(addCredit);
+		UnityIAP.AddCredit -= new UnityIAP.ConsumableIAP(addCredit);
+	}
+
+	private void Start() 
+	{
+		if(ObscuredPrefs.HasKey("playerXP")) // if we have an xp value stored
+		{
+			playerXP = ObscuredPrefs.GetInt("playerXP"); // grab it
+		}
+
+		if(ObscuredPrefs.HasKey("playerLevel")) // if we have a level value stored
+		{
+			playerLevel = ObscuredPrefs.GetInt("playerLevel"); // grab it
+		}
+
+		// With no stored credit amount, the credit texts are left as they are.
+		if(ObscuredPrefs.HasKey("creditAmount"))
+		{
+			credits = ObscuredPrefs.GetInt("creditAmount");
+
+			if((int)credits == 0)
+			{
+				// Shows the XP remaining to the next multiple of 100, using the stored XP. For
+				// example, 250 XP shows 50.
+				creditText.text = "YOU  HAVE  ZERO  CREDITS!" + '\n' + (100 - (ObscuredPrefs.GetInt("playerXP") % 100)).ToString() + "  XP  UNTIL  NEXT  CREDIT";
+			}
+			else
+			{
+				creditText.text = "CHOOSE  A  CARD!";
+			}
+			creditAmountText.text = "CREDITS: " + credits.ToString();
+			globalCreditAmountText.text = "CREDITS: " + credits.ToString();
+		}
+
+		UpdateXP((int)playerLevel,(int)playerXP,nextLevel[(int)playerLevel],rankName[(int)playerLevel],0); // send the xp and level to the xp bar
+	}
+
+	/// <summary>
+	/// Increases the amount of xp the player has.
+	/// </summary>
+	/// <param name="xp">Xp.</param>
+	private void addXP(int xp)
+	{
+		// Fired before the XP is added, so listeners get the old level and XP plus the gain and
+		// can animate from there.
+		GainXP((int)playerLevel,(int)playerXP,nextLevel[(int)playerLevel],rankName[(int)playerLevel],xp);
+
+		playerXP += xp; // add the xp gained
+
+		// At most one level is gained per call and the excess carries over. With a threshold of
+		// 100, 90 + 30 leaves 20 XP at the next level.
+		if((int)playerXP >= nextLevel[(int)playerLevel]) // if the xp reaches the next rank, increase the rank
+		{
+			playerXP -= nextLevel[(int)playerLevel];
+			playerLevel += 1;
+		}
+		// Saved on every gain, whether or not a level was reached.
+		ObscuredPrefs.SetInt("playerXP",(int)playerXP); // store the new xp amount
+		ObscuredPrefs.SetInt("playerLevel",(int)playerLevel); // store the new level
+	}
+
+	/// <summary>
+	/// Sends updated xp and level to the xp bar.
+	/// </summary>
+	private void updateXP()
+	{
+		UpdateXP((int)playerLevel,(int)playerXP,nextLevel[(int)playerLevel],rankName[(int)playerLevel],0); // send the xp and level to the xp bar
+	}
+
+	/// <summary>
+	/// Returns the nextLevel variable.
+	/// </summary>
+	/// <returns>The level.</returns>
+	private int returnLevel()
+	{
+		return nextLevel[(int)playerLevel]; // returns the next level value
+	}
+
+	/// <summary>
+	/// Returns the rank string.
+	/// </summary>
+	/// <returns>The rank.</returns>
+	private string returnRank()
+	{
+		return rankName[(int)playerLevel]; // returns the rank
+	}
+
+	/// <summary>
+	/// Adds the credit to the player.
+	/// </summary>
+	private void addCredit(int amount)
+	{
+		// Level display, ads and purchases all add credits here, and the total is saved
+		// immediately.
+		credits += amount;
+		creditAmountText.text = "CREDITS: " + credits.ToString();
+		globalCreditAmountText.text = "CREDITS: " + credits.ToString();
+		ObscuredPrefs.SetInt("creditAmount",credits);
+		audioManager.creditSFX.Play();
+	}
+
+	/// <summary>
+	/// Checks that the player has credit avaliable.
+	/// </summary>
+	/// <returns>The credits.</returns>
+	/// <param name="cost">cost, the cost of purchasing the card.</param>
+
+	private bool checkCredits(int cost)
+	{
+		// Credits are deducted and saved only when they cover the cost. The return value tells the
+		// card whether to unlock.
+		if(credits >= cost)
+		{
+			credits -= cost;
+			if((int)credits == 0)
+			{
+				creditText.text = "NO  MORE  CREDITS!" + '\n' + (100 - (ObscuredPrefs.GetInt("playerXP") % 100)).ToString() + "  XP  UNTIL  NEXT  CREDIT";
+			}
+			else
+			{
+				creditText.text = "CHOOSE  A  CARD!";
+			}
+			creditAmountText.text = "CREDITS: " + credits.ToString();
+			globalCreditAmountText.text = "CREDITS: " + credits.ToString();
+			ObscuredPrefs.SetInt("creditAmount",credits);
+			audioManager.unlockSFX.Play();
+			return true;
+		}
+		else
+		{
+			// On failure nothing is deducted or saved.
+			creditText.text = "NOT  ENOUGH  CREDITS!" + '\n' + (100 - (ObscuredPrefs.GetInt("playerXP") % 100)).ToString() + "  XP  UNTIL  NEXT  CREDIT";
+			return false;
+		}
+	}
+}
