@@ -238,13 +238,9 @@ public class EveryPlayFunctions : MonoBehaviour
             return false;
         }
     }
-    /// <summary>
-    /// Returns true when Everyplay is NOT supported, the inverse of its name; callers rely on this
-    /// meaning.
-    /// </summary>
     private bool isEveryplaySupported()
     {
-        if (!Everyplay.IsSupported())
+        if (Everyplay.IsSupported())
         {
             return true;
         }

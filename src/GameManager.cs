@@ -10,7 +10,7 @@ public class GameManager : MonoBehaviour
 	public Menu menu;
 	public TeamSelection P2Selection;
 
-	public enum GameMode { practice, streak, timed, trickshot, knockout, horse, tutorial }
+	public enum GameMode { practice, streak, timed, trickshot, knockout, horse, tutorial, pepperrock }
 	[HideInInspector]
 	public GameMode gameMode = GameMode.practice;
 	[HideInInspector]
@@ -135,6 +135,7 @@ public class GameManager : MonoBehaviour
 		EditPlayerName.SendP1Name += updateP1Name;
 		EditPlayerName.SendP2Name += updateP2Name;
 		GooglePlayFunctions.UpdateUserName += updateUserName;
+		GooglePlayFunctions.signedIn += updateUserName;
 
 		TeamSelection.UpdateTeam += updateEditButton;
 	}
@@ -167,6 +168,7 @@ public class GameManager : MonoBehaviour
 		EditPlayerName.SendP1Name -= updateP1Name;
 		EditPlayerName.SendP2Name -= updateP2Name;
 		GooglePlayFunctions.UpdateUserName -= updateUserName;
+		GooglePlayFunctions.signedIn -= updateUserName;
 
 		TeamSelection.UpdateTeam -= updateEditButton;
 	}

@@ -28,9 +28,7 @@ public class GooglePlayFunctions : MonoBehaviour
         CardObject.unlockAchievement += UnlockAchievement;
         UnityAds.showStreak += ShowStreakLeaderboard;
         UnityAds.showTimed += ShowTimedLeaderboard;
-        // showTimed fires both the timed and trick shot leaderboards; the same pair is removed in
-        // OnDisable.
-        UnityAds.showTimed += ShowTrickShotLeaderboard;
+        UnityAds.showTrickShot += ShowTrickShotLeaderboard;
         UnityAds.showKnockout += ShowKnockOutLeaderboard;
     }
     private void OnDisable()
@@ -41,7 +39,7 @@ public class GooglePlayFunctions : MonoBehaviour
         CardObject.unlockAchievement -= UnlockAchievement;
         UnityAds.showStreak -= ShowStreakLeaderboard;
         UnityAds.showTimed -= ShowTimedLeaderboard;
-        UnityAds.showTimed -= ShowTrickShotLeaderboard;
+        UnityAds.showTrickShot -= ShowTrickShotLeaderboard;
         UnityAds.showKnockout -= ShowKnockOutLeaderboard;
     }
     /// <summary>
