@@ -29,10 +29,16 @@ public class Basketball : MonoBehaviour
 
 	void OnEnable()
 	{
+		GameManager.ResetGame += returnToSet;
 		// ShootBasketball sets player and replayBall only after activating the ball, so the release
 		// is reported on the first fixed step.
 		releasePending = true;
 		shotEnded = false;
+	}
+
+	void OnDisable()
+	{
+		GameManager.ResetGame -= returnToSet;
 	}
 
 	void FixedUpdate()
@@ -101,7 +107,6 @@ public class Basketball : MonoBehaviour
 	/// </summary>
 	void endShot()
 	{
-		shotEnded = true;
 		if (replayBall)
 		{
 			EndReplay(player);
@@ -111,6 +116,16 @@ public class Basketball : MonoBehaviour
 			IncreaseStamina(player);
 		}
 
+		returnToSet();
+	}
+
+	/// <summary>
+	/// Also a ball still in the air when the game is reset, quit or restarted goes back to its set,
+	/// without a result, so it can't count in the next game.
+	/// </summary>
+	void returnToSet()
+	{
+		shotEnded = true;
 		bounceAllowed = false;
 		replayBall = false;
 		Rigidbody2D body = GetComponent<Rigidbody2D>();

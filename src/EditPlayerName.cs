@@ -26,6 +26,7 @@ public class EditPlayerName : MonoBehaviour
 		GameManager.EditPlayer1 += updatePlayerName;
 		GameManager.EditPlayer2 += updatePlayerName;
 		GameManager.ResetGame += sendPlayerName;
+		GameManager.SwitchSides += sendPlayerName;
 		GooglePlayFunctions.UpdateUserName += updateUserName;
 
 	}
@@ -37,6 +38,7 @@ public class EditPlayerName : MonoBehaviour
 		GameManager.EditPlayer1 -= updatePlayerName;
 		GameManager.EditPlayer2 -= updatePlayerName;
 		GameManager.ResetGame -= sendPlayerName;
+		GameManager.SwitchSides -= sendPlayerName;
 		GooglePlayFunctions.UpdateUserName -= updateUserName;
 	}
 

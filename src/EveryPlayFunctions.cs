@@ -31,6 +31,7 @@ public class EveryPlayFunctions : MonoBehaviour
         GameManager.ResetGame += StopRecording;
         GameManager.EndGame += StartDelay;
         GameManager.QuitGame += StopRecording;
+        GameManager.ReplayShot += TakeThumbnail;
 
         GameManager.Paused += PauseRecording;
         GameManager.Unpaused += ResumeRecording;
@@ -55,6 +56,7 @@ public class EveryPlayFunctions : MonoBehaviour
         GameManager.ResetGame -= StopRecording;
         GameManager.EndGame -= StartDelay;
         GameManager.QuitGame -= StopRecording;
+        GameManager.ReplayShot -= TakeThumbnail;
 
         GameManager.Paused -= PauseRecording;
         GameManager.Unpaused -= ResumeRecording;
