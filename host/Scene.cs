@@ -497,7 +497,9 @@ public partial class Host
 
 		GameObject arena = Child(court, "Arena");
 		GraphicSetting graphicSetting = arena.AddComponent<GraphicSetting>();
+		// Graphics are low until the GraphicHigh key shows the detail.
 		graphicSetting.graphicDetail = Child(arena, "Arena Detail");
+		graphicSetting.graphicDetail.SetActive(false);
 		graphicSetting.arenaRing = Child(arena, "Arena Ring");
 	}
 
