@@ -183,7 +183,7 @@ public partial class Host
 
 	void Touch(Vector2 position, TouchPhase phase)
 	{
-		Input.touches = new[] { new Touch { position = position, phase = phase, fingerId = 0 } };
+		Input.touches = new[] { new Touch { position = position, phase = phase } };
 		EngineLoop.Frame();
 	}
 

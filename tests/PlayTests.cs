@@ -245,6 +245,7 @@ public class PlayTests : SceneTest
 
 		host.Press("Replay Shot Button");
 		Assert.Contains("Replay Indicator: REPLAY", host.Screen());
+		Assert.Equal(1, Everyplay.thumbnails);
 		Assert.DoesNotContain("Trick Shot Made", host.Screen());
 		host.Wait(2);
 		Assert.Contains("Trick Shot Made", host.Screen());

@@ -5,12 +5,7 @@ namespace UnityEngine.Advertisements
 {
 	public static class Advertisement
 	{
-		public static bool IsReady()
-		{
-			return true;
-		}
-
-		public static bool IsReady(string placementId)
+		public static bool IsReady(string placementId = null)
 		{
 			return true;
 		}

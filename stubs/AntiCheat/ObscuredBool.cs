@@ -23,10 +23,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		{
 			return (value.hiddenValue ^ value.key) == 1;
 		}
-
-		public override string ToString()
-		{
-			return ((bool)this).ToString();
-		}
 	}
 }

@@ -8,12 +8,9 @@ using UnityEngine;
 /// </summary>
 public class Everyplay : MonoBehaviour
 {
-	public delegate void ReadyForRecordingDelegate(bool enabled);
-	public delegate void UploadDidStartDelegate(int videoId);
-	public delegate void WasClosedDelegate();
-	public static event ReadyForRecordingDelegate ReadyForRecording;
-	public static event UploadDidStartDelegate UploadDidStart;
-	public static event WasClosedDelegate WasClosed;
+	public static event Action<bool> ReadyForRecording;
+	public static event Action<int> UploadDidStart;
+	public static event Action WasClosed;
 
 	private static bool recording;
 	private static bool paused;

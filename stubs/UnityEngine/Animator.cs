@@ -11,9 +11,7 @@ namespace UnityEngine
 
 		public RuntimeAnimatorController runtimeAnimatorController;
 
-		public void Play(string stateName) { state = stateName; }
-
-		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; }
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 

@@ -17,10 +17,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.owner.activeInHierarchy); } }
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		/// <summary>
 		/// Active and in the scene; typeof(RectTransform) among the types gives a RectTransform as
 		/// its transform, other types are added as components.

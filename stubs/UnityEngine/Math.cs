@@ -20,14 +20,6 @@ namespace UnityEngine
 
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public Vector2 normalized
-		{
-			get
-			{
-				float length = magnitude;
-				return length > 1E-05f ? this / length : zero;
-			}
-		}
 
 		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 
@@ -35,7 +27,6 @@ namespace UnityEngine
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		// Approximate, as Unity: equal when the difference is below 1e-5 in length.
 		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
@@ -59,43 +50,23 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			z = 0;
-		}
-
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized
-		{
-			get
-			{
-				float length = magnitude;
-				return length > 1E-05f ? this / length : zero;
-			}
-		}
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
 		public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	/// <summary>A rotation kept as its Euler angles in degrees (the game only turns about z).</summary>
@@ -103,16 +74,9 @@ namespace UnityEngine
 	{
 		public Vector3 eulerAngles;
 
-		public static Quaternion identity { get { return new Quaternion(); } }
-
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			return new Quaternion { eulerAngles = new Vector3(x, y, z) };
-		}
-
-		public static Quaternion Euler(Vector3 euler)
-		{
-			return new Quaternion { eulerAngles = euler };
 		}
 	}
 
@@ -123,7 +87,6 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
 		// Rounds halves to the even number, as Unity does.
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
@@ -156,7 +119,6 @@ namespace UnityEngine
 		public static Color yellow { get { return new Color(1, 0.921568632f, 0.0156862754f, 1); } }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
 		// Approximate, as Unity: compared as 4D vectors.
 		public static bool operator ==(Color lhs, Color rhs)
@@ -184,11 +146,6 @@ namespace UnityEngine
 		}
 
 		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-		public static implicit operator Color32(Color c) { return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a)); }
-
-		private static byte ToByte(float value) { return (byte)Math.Round(Mathf.Clamp(value, 0f, 1f) * 255f); }
-
-		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 	}
 
 	public static class Random

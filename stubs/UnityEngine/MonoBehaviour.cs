@@ -16,11 +16,7 @@ namespace UnityEngine
 		internal override void EnabledChanged() { EngineLoop.Refresh(this, false); }
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
@@ -37,7 +33,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Waits on scaled time.</summary>
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -45,7 +41,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Done the frame after it was yielded.</summary>
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 	}
 }

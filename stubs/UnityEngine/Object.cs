@@ -34,7 +34,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override int GetHashCode() { return instanceId; }
@@ -43,22 +42,16 @@ namespace UnityEngine
 		/// <summary>
 		/// A GameObject is copied with its tree and components and joins the scene (a component:
 		/// its GameObject, giving back the copy's component); any other Object is copied member by
-		/// member. Names are kept.
+		/// member. Names are kept. A copy given a parent is placed under it with the original's local
+		/// position.
 		/// </summary>
-		public static Object Instantiate(Object original) { return Instantiate(original, null); }
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original, null); }
-
-		/// <summary>The copy is placed under parent with the original's local position.</summary>
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-
-		private static Object Instantiate(Object original, Transform parent)
+		public static T Instantiate<T>(T original, Transform parent = null) where T : Object
 		{
 			if (original is GameObject || original is Component)
 			{
-				return Cloner.CloneTree(original, parent);
+				return (T)Cloner.CloneTree(original, parent);
 			}
-			Object copy = (Object)original.MemberwiseClone();
+			T copy = (T)original.MemberwiseClone();
 			copy.instanceId = ++lastInstanceId;
 			return copy;
 		}

@@ -10,8 +10,6 @@ namespace UnityEngine
 		public float angularVelocity;
 		public float mass = 1f;
 		public float gravityScale = 1f;
-		/// <summary>A kinematic body moves by its velocity only: no gravity, forces or solid contacts.</summary>
-		public bool isKinematic;
 
 		/// <summary>Its transform's world position.</summary>
 		public Vector2 position
@@ -23,39 +21,22 @@ namespace UnityEngine
 		/// <summary>The engine's default force mode: velocity += force / mass over one fixed step.</summary>
 		public void AddForce(Vector2 force)
 		{
-			if (!isKinematic)
-			{
-				velocity += force / mass * Time.fixedDeltaTime;
-			}
+			velocity += force / mass * Time.fixedDeltaTime;
 		}
 
 		/// <summary>As AddForce, turning about z; the body's inertia is taken as its mass.</summary>
 		public void AddTorque(float torque)
 		{
-			if (!isKinematic)
-			{
-				angularVelocity += torque / mass * Mathf.Rad2Deg * Time.fixedDeltaTime;
-			}
+			angularVelocity += torque / mass * Mathf.Rad2Deg * Time.fixedDeltaTime;
 		}
 	}
 
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 		public PhysicsMaterial2D sharedMaterial;
 
-		/// <summary>The body on the collider's own object, or null for a static collider.</summary>
-		public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
-
-		internal Vector2 center
-		{
-			get
-			{
-				Vector3 scale = transform.lossyScale;
-				return (Vector2)transform.position + new Vector2(offset.x * scale.x, offset.y * scale.y);
-			}
-		}
+		internal Vector2 center { get { return transform.position; } }
 
 		internal float bounciness { get { return sharedMaterial == null ? 0f : sharedMaterial.bounciness; } }
 	}
@@ -93,21 +74,17 @@ namespace UnityEngine
 	public sealed class PhysicsMaterial2D : Object
 	{
 		public float bounciness;
-		public float friction = 0.4f;
 	}
 
 	/// <summary>A contact as seen by one side: the members describe the other collider.</summary>
 	public sealed class Collision2D
 	{
 		public Collider2D collider { get; private set; }
-		public Vector2 relativeVelocity { get; private set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 
-		internal Collision2D(Collider2D collider, Vector2 relativeVelocity)
+		internal Collision2D(Collider2D collider)
 		{
 			this.collider = collider;
-			this.relativeVelocity = relativeVelocity;
 		}
 	}
 
@@ -126,8 +103,6 @@ namespace UnityEngine
 			ignoredLayers[layer1, layer2] = ignore;
 			ignoredLayers[layer2, layer1] = ignore;
 		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayers[layer1, layer2]; }
 
 		internal static void Reset()
 		{
@@ -152,10 +127,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (!body.isKinematic)
-				{
-					body.velocity += gravity * (body.gravityScale * step);
-				}
+				body.velocity += gravity * (body.gravityScale * step);
 				body.position += body.velocity * step;
 				if (body.angularVelocity != 0f)
 				{
@@ -196,15 +168,13 @@ namespace UnityEngine
 								EngineLoop.SendTriggerEnter(other.owner, own);
 							}
 						}
-						else if (!body.isKinematic)
+						else
 						{
-							Rigidbody2D otherBody = other.attachedRigidbody;
-							Vector2 relativeVelocity = body.velocity - (otherBody == null ? Vector2.zero : otherBody.velocity);
 							Resolve(body, normal, depth, Mathf.Max(own.bounciness, other.bounciness));
 							if (entered)
 							{
-								EngineLoop.SendCollisionEnter(bodyObject, new Collision2D(other, relativeVelocity));
-								EngineLoop.SendCollisionEnter(other.owner, new Collision2D(own, -relativeVelocity));
+								EngineLoop.SendCollisionEnter(bodyObject, new Collision2D(other));
+								EngineLoop.SendCollisionEnter(other.owner, new Collision2D(own));
 							}
 						}
 					}

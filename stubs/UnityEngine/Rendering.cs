@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Renderer, SpriteRenderer, LineRenderer, Material and Sprite.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -22,7 +21,6 @@ namespace UnityEngine
 				}
 				return ownMaterial;
 			}
-			set { ownMaterial = value; }
 		}
 
 		// An Instantiate copy gets its own copy of the material.
@@ -41,33 +39,20 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	/// <summary>Keeps its colours, vertex count and positions.</summary>
+	/// <summary>Nothing reads the line back, so it keeps none of it.</summary>
 	public sealed class LineRenderer : Renderer
 	{
-		private List<Vector3> positions = new List<Vector3>();
-
-		public Color startColor = Color.white, endColor = Color.white;
-
-		public int positionCount { get { return positions.Count; } }
-
 		public void SetColors(Color start, Color end)
 		{
-			startColor = start;
-			endColor = end;
 		}
 
 		public void SetVertexCount(int count)
 		{
-			while (positions.Count < count)
-			{
-				positions.Add(Vector3.zero);
-			}
-			positions.RemoveRange(count, positions.Count - count);
 		}
 
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-
-		public Vector3 GetPosition(int index) { return positions[index]; }
+		public void SetPosition(int index, Vector3 position)
+		{
+		}
 	}
 
 	public sealed class Material : Object

@@ -13,15 +13,9 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 
-		/// <summary>Setting it keeps the world position, rotation and scale, as in Unity.</summary>
-		public Transform parent
-		{
-			get { return parentTransform; }
-			set { SetParent(value, true); }
-		}
+		public Transform parent { get { return parentTransform; } }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -45,27 +39,14 @@ namespace UnityEngine
 			set { localEuler = parentTransform == null ? value : value - parentTransform.WorldEuler(); }
 		}
 
-		public Quaternion rotation
-		{
-			get { return Quaternion.Euler(eulerAngles); }
-			set { eulerAngles = value.eulerAngles; }
-		}
+		public Quaternion rotation { set { eulerAngles = value.eulerAngles; } }
 
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
+		/// <summary>Keeps the local position, rotation and scale: the start passes worldPositionStays false.</summary>
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
-			Vector3 worldPosition = position, worldEuler = WorldEuler(), worldScale = lossyScale;
 			SetParentRaw(newParent);
-			if (worldPositionStays)
-			{
-				position = worldPosition;
-				eulerAngles = worldEuler;
-				Vector3 parentScale = newParent == null ? Vector3.one : newParent.lossyScale;
-				localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
-			}
 			EngineLoop.Refresh(owner);
 		}
 

@@ -29,14 +29,10 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Selectable : MonoBehaviour
+	/// <summary>The start presses it with onClick.Invoke().</summary>
+	public class Button : MonoBehaviour
 	{
 		public bool interactable = true;
-	}
-
-	/// <summary>The start presses it with onClick.Invoke().</summary>
-	public class Button : Selectable
-	{
 		public UnityEvent onClick = new UnityEvent();
 
 		internal override void Copied() { onClick = new UnityEvent(); }
@@ -67,8 +63,6 @@ namespace UnityEngine.Events
 		private readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 
 		/// <summary>Calls the listeners in the order added.</summary>
 		public void Invoke()
