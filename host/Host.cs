@@ -91,22 +91,11 @@ public partial class Host
 		{
 			controller.onMoveButtonPressed();
 		}
-		Vector2 start = new Vector2(MoveTouchX, MoveTouchY), end = new Vector2(MoveTouchX + dx, MoveTouchY);
-		Touch(start, TouchPhase.Began);
-		for (int i = 1; i <= MoveFrames; i++)
-		{
-			Touch(start + (end - start) * ((float)i / MoveFrames), TouchPhase.Moved);
-		}
-		for (int i = 0; i < Frames(holdSeconds); i++)
-		{
-			Touch(end, TouchPhase.Stationary);
-		}
-		Touch(end, TouchPhase.Ended);
+		Drag(MoveTouchX, MoveTouchY, MoveTouchX + dx, MoveTouchY, holdSeconds);
 		foreach (PlayerController controller in moveControllers)
 		{
 			controller.onMoveButtonUnpressed();
 		}
-		Input.touches = new Touch[0];
 	}
 
 	/// <summary>
