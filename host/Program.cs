@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Boots the game and reads commands from standard input until quit or the end of input:
-/// press NAME, tap X Y, drag X1 Y1 X2 Y2 SECONDS, move DX SECONDS, type TEXT, wait SECONDS, screen.
+/// press NAME, tap X Y, drag X1 Y1 X2 Y2 SECONDS, move DX SECONDS, type TEXT, wait SECONDS, screen;
+/// a # starts a comment.
 /// </summary>
 public static class Program
 {
@@ -22,7 +23,9 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			line = line.Trim();
+			// A # starts a comment, as in the README's walk-through.
+			int comment = line.IndexOf('#');
+			line = (comment < 0 ? line : line.Substring(0, comment)).Trim();
 			int space = line.IndexOf(' ');
 			string command = space < 0 ? line : line.Substring(0, space);
 			string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
