@@ -18,10 +18,10 @@ public class LevelDisplay : MonoBehaviour
     public delegate void        LevelStatus();
     public static event         LevelStatus LevelComplete;
 
-    public delegate int         LevelUp();
+    public delegate int         LevelUp(int level);
     public static event         LevelUp GetNextLevel;
 
-    public delegate string      RankUp();
+    public delegate string      RankUp(int level);
     public static event         RankUp GetNextRank;
 
     public delegate void        Credits(int amount);
@@ -91,7 +91,7 @@ public class LevelDisplay : MonoBehaviour
             yield return new WaitForSeconds(0.05f);
 
             // Reaching the threshold grants a level and one credit. XP resets to 0 and the next
-            // threshold is fetched, so the gain can carry across several levels.
+            // threshold is fetched for the level reached, so the gain can carry across several levels.
             if (xpAmount == nextLevel)
             {
                 audioManager.levelUpSFX.Play();
@@ -110,11 +110,11 @@ public class LevelDisplay : MonoBehaviour
                 xpAmount = 0;
                 // GetNextLevel, GetNextRank, AddCredit and LevelComplete are events invoked
                 // directly; each needs a subscriber or the call throws.
-                nextLevel = GetNextLevel();
+                nextLevel = GetNextLevel(playerLevel);
                 level.text = playerLevel.ToString();
                 rank.text = "LEVEL UP!";
                 yield return new WaitForSeconds(1);
-                rankName = GetNextRank();
+                rankName = GetNextRank(playerLevel);
                 rank.text = rankName;
                 AddCredit(1);
             }

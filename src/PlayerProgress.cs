@@ -111,9 +111,9 @@ public class PlayerProgress : MonoBehaviour
 
 		playerXP += xp; // add the xp gained
 
-		// At most one level is gained per call and the excess carries over. With a threshold of
-		// 100, 90 + 30 leaves 20 XP at the next level.
-		if((int)playerXP >= nextLevel[(int)playerLevel]) // if the xp reaches the next rank, increase the rank
+		// A gain can cross several levels and the excess carries over. With thresholds of 25 and
+		// 50, 0 + 110 leaves 35 XP at level 2.
+		while((int)playerXP >= nextLevel[(int)playerLevel]) // while the xp reaches the next rank, increase the rank
 		{
 			playerXP -= nextLevel[(int)playerLevel];
 			playerLevel += 1;
@@ -132,21 +132,21 @@ public class PlayerProgress : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the nextLevel variable.
+	/// Returns the nextLevel variable of a level.
 	/// </summary>
 	/// <returns>The level.</returns>
-	private int returnLevel()
+	private int returnLevel(int level)
 	{
-		return nextLevel[(int)playerLevel]; // returns the next level value
+		return nextLevel[level]; // returns the next level value
 	}
 
 	/// <summary>
-	/// Returns the rank string.
+	/// Returns the rank string of a level.
 	/// </summary>
 	/// <returns>The rank.</returns>
-	private string returnRank()
+	private string returnRank(int level)
 	{
-		return rankName[(int)playerLevel]; // returns the rank
+		return rankName[level]; // returns the rank
 	}
 
 	/// <summary>

@@ -301,6 +301,28 @@ public class ProgressTests : SceneTest
 		Assert.Equal(int.Parse(levelShown), ObscuredPrefs.GetInt("playerLevel"));
 	}
 
+	// Two timed baskets over thresholds of 1 and 1: both levels are shown, paid and kept.
+	[Fact]
+	public void GameXPOverTwoLevelsRaisesBoth()
+	{
+		Boot();
+		host.playerProgress.nextLevel = new[] { 1, 1, 5 };
+		host.Press("Play Button");
+		host.Press("Timed Button");
+		host.Press("Confirm Button");
+		host.Wait(3.1f);
+		host.Drag(640, 400, 767, 273, 0.25f);
+		host.Wait(2);
+		host.Drag(640, 400, 767, 273, 0.25f);
+		host.Wait(65);
+
+		Assert.Equal("2", Shown("My Rival Level Number"));
+		Assert.Equal("0/5 XP", Shown("My Rival Level XP"));
+		Assert.Equal("CREDITS: 2", Shown("My Rival Credit Amount"));
+		Assert.Equal(2, ObscuredPrefs.GetInt("playerLevel"));
+		Assert.Equal(0, ObscuredPrefs.GetInt("playerXP"));
+	}
+
 	[Fact]
 	public void WatchingTheGameOverAdGivesACredit()
 	{
