@@ -21,7 +21,11 @@ public class EditTeamColors : MonoBehaviour
 	void Awake()
 	{
 		// The screen starts active and Menu.Start hides it, so this runs at load. Without a saved
-		// index the colour stays as set on TeamColors.
+		// index the colour stays as set on TeamColors and the index starts at its palette entry.
+		primaryColorNumber = Colors.IndexOf(teamColors.primaryTeamColor);
+		secondaryColorNumber = Colors.IndexOf(teamColors.secondaryTeamColor);
+		tertiaryColorNumber = Colors.IndexOf(teamColors.tertiaryTeamColor);
+
 		if (PlayerPrefs.HasKey("MyRivalPrimaryColor"))
 		{
 			primaryColorNumber = PlayerPrefs.GetInt("MyRivalPrimaryColor");

@@ -686,6 +686,7 @@ public class GameManager : MonoBehaviour
 			myRival.gameObject.SetActive(false);
 			P1Spotlight.SetActive(false);
 			menu.backButton.SetActive(false);
+			menu.confirmButton.SetActive(false);
 			StartCoroutine(reloadBasketballs());
 		}
 		else if (menu.menuState == 2)

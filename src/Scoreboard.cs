@@ -195,6 +195,12 @@ public class Scoreboard : MonoBehaviour
 	/// </summary>
 	private void horseShot(int player, bool made)
 	{
+		// The challenge menu's choice pauses play: a ball that ends while it waits changes nothing.
+		if (horseChallengeMenu.activeSelf)
+		{
+			return;
+		}
+
 		if (provingShot || retryingShot)
 		{
 			bool proved = provingShot;
@@ -355,6 +361,7 @@ public class Scoreboard : MonoBehaviour
 		P1ShotChallenge = false;
 		P2ShotChallenge = false;
 		trickShotMenu.SetActive(false);
+		gameManager.replayShotButton.SetActive(false);
 		horseChallengeMenu.SetActive(false);
 		showScores();
 	}

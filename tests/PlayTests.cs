@@ -252,6 +252,13 @@ public class PlayTests : SceneTest
 		Assert.DoesNotContain("Replay Indicator", host.Screen());
 		Assert.Contains("P2 Score: 1", host.Screen());
 
+		// A restart starts with neither the menu nor the old shot's replay.
+		host.Press("Pause Button");
+		host.Press("Restart Button");
+		Assert.DoesNotContain("Replay Shot Button", host.Screen());
+		Assert.Contains("P2 Score: 0", host.Screen());
+		Basket();
+		host.Wait(2);
 		host.Press("Next Shot Button");
 		Assert.DoesNotContain("Trick Shot Made", host.Screen());
 		Assert.Contains("Move Button", host.Screen());

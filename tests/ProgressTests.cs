@@ -127,14 +127,15 @@ public class ProgressTests : SceneTest
 		host.Press("Primary Color Button");
 		host.Press("Primary Color Button");
 		Assert.Equal(Color.black, shorts.color);
-		// Ten palette colours, the last a navy: the tenth press comes back round to the first, red.
+		// The secondary starts on the palette's white: the first press shows the next one, black,
+		// and of ten palette colours the tenth press comes back round to white.
+		host.Press("Secondary Color Button");
+		Assert.Equal(Color.black, kit.secondaryTeamColor);
 		for (int i = 0; i < 9; i++)
 		{
 			host.Press("Secondary Color Button");
 		}
-		Assert.Equal(new Color(0, 43 / 255f, 92 / 255f), kit.secondaryTeamColor);
-		host.Press("Secondary Color Button");
-		Assert.Equal(new Color(200 / 255f, 16 / 255f, 46 / 255f), kit.secondaryTeamColor);
+		Assert.Equal(Color.white, kit.secondaryTeamColor);
 
 		Boot();
 		Assert.Equal(Color.black, Kit(host.myRival, "Shorts").GetComponent<SpriteRenderer>().material.color);

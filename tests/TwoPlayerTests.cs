@@ -238,6 +238,9 @@ public class TwoPlayerTests : SceneTest
 		Shoot(true);
 		Shoot(false);
 		Assert.EndsWith("Buttons: Prove It Button, Retry Button, Pause Button", host.Screen());
+		// A shot taken while the choice waits changes nothing.
+		Shoot(true);
+		Assert.EndsWith("Buttons: Prove It Button, Retry Button, Pause Button", host.Screen());
 
 		host.Press(choice);
 		Assert.Same(choice == "Prove It Button" ? host.myRival : host.player2, OnCourt);
@@ -366,6 +369,9 @@ public class TwoPlayerTests : SceneTest
 		host.Press("Back Button");
 		Assert.Contains("Play Button", host.Screen());
 		Assert.DoesNotContain("Knockout Button", host.Screen());
+		host.Press("Customize Button");
+		host.Press("Back Button");
+		Assert.DoesNotContain("Confirm Button", host.Screen());
 
 		OpenMode("Knockout Button");
 		Assert.Contains("Team 1: CTY", host.Screen());
