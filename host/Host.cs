@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,6 +26,7 @@ public partial class Host
 	EveryPlayFunctions recording;
 	UnityAds ads;
 	UnityIAP iap;
+	InfiniteScroll cardList;
 
 	// The move button's pointer down and up reach both shooters' controllers.
 	readonly List<PlayerController> moveControllers = new List<PlayerController>();
@@ -67,6 +69,11 @@ public partial class Host
 		Touch(start, TouchPhase.Began);
 		for (int i = 1; i <= MoveFrames; i++)
 		{
+			// The event system hands each move to the scroll on screen.
+			if (cardList.gameObject.activeInHierarchy)
+			{
+				cardList.Drag((end - start) / MoveFrames);
+			}
 			Touch(start + (end - start) * ((float)i / MoveFrames), TouchPhase.Moved);
 		}
 		for (int i = 0; i < Frames(holdSeconds); i++)
@@ -151,7 +158,13 @@ public partial class Host
 		{
 			buttons.Add(transform.name);
 		}
-		foreach (Transform child in transform)
+		// A scrolled list is read as it stands on screen, left first.
+		IEnumerable<Transform> children = transform.Cast<Transform>();
+		if (transform == cardList.content)
+		{
+			children = children.OrderBy(child => child.localPosition.x);
+		}
+		foreach (Transform child in children)
 		{
 			Collect(child, texts, buttons);
 		}

@@ -783,8 +783,8 @@ public partial class Host
 
 		content.AddComponent<HorizontalLayoutGroup>().spacing = 20;
 		content.AddComponent<CardsUnlocked>().cardShop = cardShop;
-		InfiniteHorizontalScroll scroll = scrollObject.AddComponent<InfiniteHorizontalScroll>();
-		scroll.content = (RectTransform)content.transform;
+		cardList = scrollObject.AddComponent<InfiniteHorizontalScroll>();
+		cardList.content = (RectTransform)content.transform;
 
 		foreach ((string card, string slot, string item, int cost) in ItemCards)
 		{

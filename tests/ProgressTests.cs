@@ -150,6 +150,11 @@ public class ProgressTests : SceneTest
 		host.Press("Card Shop Button");
 		Assert.Equal("CREDITS: 3", Shown("Credit Amount"));
 		Assert.Equal("0/58  CARDS  UNLOCKED", Shown("Cards Unlocked"));
+		// The list has no end: a drag of two and a half cards to the left brings two round.
+		Assert.StartsWith("CORNROWS, BEARD, HEADBAND", Shown("Buttons"));
+		host.Drag(900, 400, 300, 400, 0);
+		Assert.StartsWith("HEADBAND", Shown("Buttons"));
+		Assert.Contains("ZEP Home, CORNROWS, BEARD, 10 CREDITS", Shown("Buttons"));
 
 		host.Press("BEARD");
 		Assert.Equal("1  CREDIT  TO  UNLOCK", Shown("Shop Message"));

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// At start the content's active children become inactive templates and one copy of each, with the
-/// same name, is laid out after the other; positions are measured along the subclass's axis.
+/// same name, is laid out beside the other; positions are measured along the subclass's axis.
 /// </summary>
 public abstract class InfiniteScroll : ScrollRect
 {
@@ -33,19 +33,26 @@ public abstract class InfiniteScroll : ScrollRect
 			template.gameObject.SetActive(false);
 			RectTransform item = Instantiate(template, content);
 			item.name = template.name;
-			item.localPosition = GetVector(totalSize);
 			item.gameObject.SetActive(true);
 			totalSize += GetSize(item);
 			items.Add(item);
 		}
+		// As a layout group reads them: the first copy at the far end of the axis, the last at 0.
+		float position = totalSize;
+		foreach (RectTransform item in items)
+		{
+			position -= GetSize(item);
+			item.localPosition = GetVector(position);
+		}
 	}
 
 	/// <summary>
-	/// Moves the content by delta along the axis; a copy that leaves one end comes in at the other.
+	/// Moves the content by a pointer's delta along the axis; a copy that leaves one end comes in at
+	/// the other.
 	/// </summary>
-	public void Drag(float delta)
+	public void Drag(Vector2 delta)
 	{
-		content.localPosition += (Vector3)GetVector(delta * OneOrMinusOne());
+		content.localPosition += (Vector3)GetVector(GetDimension(delta) * OneOrMinusOne());
 		foreach (RectTransform item in items)
 		{
 			if (GetPos(item) < 0)
