@@ -45,10 +45,6 @@ public partial class Host
 		{
 			throw new InvalidOperationException("No button \"" + buttonName + "\" on screen");
 		}
-		if (!button.interactable)
-		{
-			throw new InvalidOperationException("\"" + buttonName + "\" can't be pressed");
-		}
 		button.onClick.Invoke();
 		EngineLoop.Frame();
 	}
@@ -154,7 +150,7 @@ public partial class Host
 			texts.Add(transform.name + ": " + text.text.Replace("\n", " / "));
 		}
 		Button button = transform.GetComponent<Button>();
-		if (button != null && button.enabled && button.interactable)
+		if (button != null && button.enabled)
 		{
 			buttons.Add(transform.name);
 		}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GooglePlayGames;
 using UnityEngine;
@@ -236,6 +237,9 @@ public class PlayTests : SceneTest
 	[Fact]
 	public void TrickShot_BasketOpensItsMenuAndReplay_ThirdMissEndsIt()
 	{
+		// An ad just shown and no recording: the high score offers the trick shot leaderboard.
+		PlayerPrefs.SetString("adShown", System.DateTime.Now.ToBinary().ToString());
+		PlayerPrefs.SetInt("RecordingOff", 1);
 		Boot();
 		StartMode("Trick Shot Button");
 		Basket();
@@ -270,6 +274,13 @@ public class PlayTests : SceneTest
 		}
 		Assert.Contains("Game Over: GAME OVER", host.Screen());
 		Assert.Equal(1, ObscuredPrefs.GetInt("trickshotHighScore"));
+
+		TextWriter console = System.Console.Out;
+		StringWriter shown = new StringWriter();
+		System.Console.SetOut(shown);
+		host.Press("Watch Ad Button");
+		System.Console.SetOut(console);
+		Assert.Equal("Play Games: leaderboard YOUR_TRICK_SHOT_LEADERBOARD_ID shown", shown.ToString().Trim());
 	}
 
 	// Practice lets a ball bounce once: the second floor touch is the miss; streak ends on the first.

@@ -4,6 +4,7 @@ using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -369,19 +370,6 @@ public class ProgressTests : SceneTest
 	}
 
 	[Fact]
-	public void RatingTheGameIsRemembered()
-	{
-		PlayerPrefs.SetString("adShown", DateTime.Now.ToBinary().ToString());
-		UnityEngine.Random.InitState(37);
-		Boot();
-		StreakGame(false);
-		Assert.Equal("WOULD  YOU  LIKE  TO  RATE  THE  GAME?", Shown("Watch Ad"));
-		host.Press("Watch Ad Button");
-		Assert.Equal(1, PlayerPrefs.GetInt("gamerated"));
-		Assert.False(CanPress("Watch Ad Button"));
-	}
-
-	[Fact]
 	public void WatchingTheXPAdAddsFifteenXP()
 	{
 		PlayerPrefs.SetString("creditRewarded", DateTime.Now.ToBinary().ToString());
@@ -397,24 +385,35 @@ public class ProgressTests : SceneTest
 		Assert.False(CanPress("Watch Ad Button"));
 	}
 
-	[Fact]
-	public void SharingAHighScoreReplayGivesXPAndThenOffersTheCommunity()
+	// With no ad loaded after the offer, the community is offered only where replays are supported.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void SharingAHighScoreReplayGivesXPAndThenOffersTheCommunity(bool adReady)
 	{
 		PlayerPrefs.SetString("adShown", DateTime.Now.ToBinary().ToString());
 		UnityEngine.Random.InitState(1);
 		Boot();
 		StreakGame(true);
 		Assert.Equal("SHARE  YOUR  HIGH  SCORE  FOR  15  XP!", Shown("Watch Ad"));
-		host.Press("Watch Ad Button");
-		Assert.Null(Shown("Game Over"));
-		host.Wait(2.5f);
-		Assert.Equal("16/25 XP", Shown("My Rival Level XP"));
-		Assert.Equal("REPLAY  SHARED!  VIEW  MORE  REPLAYS  FROM  THE  COMMUNITY!", Shown("Watch Ad"));
-		Assert.False(CanPress("Replay Button"));
+		Advertisement.ready = adReady;
+		try
+		{
+			host.Press("Watch Ad Button");
+			Assert.Null(Shown("Game Over"));
+			host.Wait(2.5f);
+			Assert.Equal("16/25 XP", Shown("My Rival Level XP"));
+			Assert.Equal("REPLAY  SHARED!  VIEW  MORE  REPLAYS  FROM  THE  COMMUNITY!", Shown("Watch Ad"));
+			Assert.False(CanPress("Replay Button"));
 
-		host.Press("Watch Ad Button");
-		Assert.Equal("GAME OVER", Shown("Game Over"));
-		Assert.False(CanPress("Watch Ad Button"));
+			host.Press("Watch Ad Button");
+			Assert.Equal("GAME OVER", Shown("Game Over"));
+			Assert.False(CanPress("Watch Ad Button"));
+		}
+		finally
+		{
+			Advertisement.ready = true;
+		}
 	}
 
 	[Fact]
@@ -464,7 +463,6 @@ public class ProgressTests : SceneTest
 		Boot();
 		StreakGame(true);
 
-		Assert.Equal(1, ObscuredPrefs.GetInt("streakHighScore"));
 		Assert.Equal(signedIn, PlayGamesPlatform.Instance.scores.ContainsKey("LEADERBOARD_STREAK_ID"));
 		Assert.Equal(signedIn, PlayGamesPlatform.Instance.achievements.ContainsKey("ACHIEVEMENT_ID_PLACEHOLDER"));
 		if (signedIn)

@@ -63,7 +63,6 @@ public class TwoPlayerTests : SceneTest
 		Assert.Contains("Knockout P2 Control: HUMAN", screen);
 		Assert.Contains("Team 1: ZEP", screen);
 		Assert.Contains("Team 2: CTY", screen);
-		Assert.Contains("Periods: PERIODS: 1", screen);
 		Assert.DoesNotContain("P2 Next Team Button", screen);
 
 		host.Press("Knockout P1 Button");

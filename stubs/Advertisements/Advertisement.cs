@@ -1,13 +1,15 @@
-// Stand-in for Unity's ads SDK: always ready, and a shown ad plays nothing and reports it was watched to the end.
+// Stand-in for Unity's ads SDK: ready unless a test clears Advertisement.ready, and a shown ad plays nothing and reports it was watched to the end.
 using System;
 
 namespace UnityEngine.Advertisements
 {
 	public static class Advertisement
 	{
+		public static bool ready = true;
+
 		public static bool IsReady(string placementId = null)
 		{
-			return true;
+			return ready;
 		}
 
 		public static void Show()

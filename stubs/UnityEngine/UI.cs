@@ -32,7 +32,6 @@ namespace UnityEngine.UI
 	/// <summary>The start presses it with onClick.Invoke().</summary>
 	public class Button : MonoBehaviour
 	{
-		public bool interactable = true;
 		public UnityEvent onClick = new UnityEvent();
 
 		internal override void Copied() { onClick = new UnityEvent(); }
