@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -65,20 +66,14 @@ public partial class Host
 		Rgb(255, 219, 172), Rgb(241, 194, 125), Rgb(224, 172, 105), Rgb(198, 134, 66), Rgb(141, 85, 36), Rgb(88, 52, 28)
 	};
 
-	// XP needed to pass each level, and the rank shown at it; one entry a level.
-	static readonly int[] LevelXP =
-	{
-		25, 50, 75, 100, 125, 150, 175, 200, 250, 300,
-		350, 400, 450, 500, 600, 700, 800, 900, 1000, 1200,
-		1400, 1600, 1800, 2000, 2500, 3000, 3500, 4000, 5000, 10000
-	};
+	// XP needed to pass each level, and the rank shown at it; one entry a level. Every level takes 100 XP,
+	// as the credit texts count (one credit a level), and each rank holds for 50 of the 550 levels.
+	static readonly int[] LevelXP = Enumerable.Repeat(100, 550).ToArray();
 
-	static readonly string[] RankNames =
+	static readonly string[] RankNames = new[]
 	{
-		"ROOKIE", "ROOKIE", "ROOKIE", "BENCH PLAYER", "BENCH PLAYER", "BENCH PLAYER", "SIXTH MAN", "SIXTH MAN", "SIXTH MAN", "ROLE PLAYER",
-		"ROLE PLAYER", "ROLE PLAYER", "STARTER", "STARTER", "STARTER", "SHARPSHOOTER", "SHARPSHOOTER", "SHARPSHOOTER", "ALL-STAR", "ALL-STAR",
-		"ALL-STAR", "SUPERSTAR", "SUPERSTAR", "SUPERSTAR", "MVP", "MVP", "MVP", "LEGEND", "LEGEND", "HALL OF FAMER"
-	};
+		"ROOKIE", "BENCH PLAYER", "SIXTH MAN", "ROLE PLAYER", "STARTER", "SHARPSHOOTER", "ALL-STAR", "SUPERSTAR", "MVP", "LEGEND", "HALL OF FAMER"
+	}.SelectMany(rank => Enumerable.Repeat(rank, 50)).ToArray();
 
 	// The two knockout lengths the length button switches between.
 	static readonly float[] KnockoutSeconds = { 30, 60 };

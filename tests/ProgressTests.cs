@@ -286,9 +286,8 @@ public class ProgressTests : SceneTest
 	}
 
 	[Theory]
-	[InlineData(2, 74, "3", "0/100 XP", "BENCH PLAYER", 1, "TAP TO VISIT THE CARD SHOP!")]
-	[InlineData(4, 99, "4", "100/125 XP", "BENCH PLAYER", 1, "TAP TO VISIT THE CARD SHOP!")]
-	[InlineData(0, 10, "0", "11/25 XP", "ROOKIE", 0, "89 XP UNTIL NEXT CREDIT")]
+	[InlineData(49, 99, "50", "0/100 XP", "BENCH PLAYER", 1, "TAP TO VISIT THE CARD SHOP!")]
+	[InlineData(0, 10, "0", "11/100 XP", "ROOKIE", 0, "89 XP UNTIL NEXT CREDIT")]
 	public void GameXPFillsTheLevelAndGivesCredits(int level, int xp, string levelShown, string xpShown, string rank, int credits, string nextCredit)
 	{
 		ObscuredPrefs.SetInt("playerLevel", level);
@@ -381,7 +380,7 @@ public class ProgressTests : SceneTest
 		Assert.Null(Shown("Game Over"));
 		host.Wait(2.5f);
 		Assert.Equal("GAME OVER", Shown("Game Over"));
-		Assert.Equal("15/25 XP", Shown("My Rival Level XP"));
+		Assert.Equal("15/100 XP", Shown("My Rival Level XP"));
 		Assert.False(CanPress("Watch Ad Button"));
 	}
 
@@ -402,7 +401,7 @@ public class ProgressTests : SceneTest
 			host.Press("Watch Ad Button");
 			Assert.Null(Shown("Game Over"));
 			host.Wait(2.5f);
-			Assert.Equal("16/25 XP", Shown("My Rival Level XP"));
+			Assert.Equal("16/100 XP", Shown("My Rival Level XP"));
 			Assert.Equal("REPLAY  SHARED!  VIEW  MORE  REPLAYS  FROM  THE  COMMUNITY!", Shown("Watch Ad"));
 			Assert.False(CanPress("Replay Button"));
 
