@@ -40,9 +40,11 @@ public class BallPath : MonoBehaviour {
         if(player.shotBegan)
         {
             // The drag from touchPosition to touchPoint sets the direction; shotAngle is its unit
-            // vector, and a zero-length drag gives NaN.
+            // vector. A zero-length drag has none, so the path and readout stay as they were.
             player.touchVector = player.touchPoint - player.touchPosition;
             player.touchDistance = player.touchVector.magnitude;
+            if (player.touchDistance == 0)
+                return;
             player.shotAngle = player.touchVector / player.touchDistance;
         }
 

@@ -276,6 +276,11 @@ public class EditPlayer : MonoBehaviour
 		{
 			PlayerPrefs.DeleteKey(itemKey.objectKey);
 		}
+		// A purchased item keeps its key in ObscuredPrefs, as equipItem saves it.
+		if (ObscuredPrefs.GetInt(itemKey.objectKey) == 1)
+		{
+			ObscuredPrefs.DeleteKey(itemKey.objectKey);
+		}
 	}
 
 	void saveKey()
@@ -510,7 +515,7 @@ public class EditPlayer : MonoBehaviour
 			}
 
 			itemAmount = Items.Count - 1;
-			isEmpty = false;
+			isEmpty = Items.Count == 1;
 		}
 	}
 }

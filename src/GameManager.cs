@@ -106,6 +106,7 @@ public class GameManager : MonoBehaviour
 	public HorseShots horseShots;
 	private int tempChallenge;
 	private Coroutine co;
+	private Coroutine clutch;
 
 	private void OnEnable()
 	{
@@ -261,7 +262,7 @@ public class GameManager : MonoBehaviour
 		{
 			gameStart = false;
 			hideUI();
-			StartCoroutine(clutchTime());
+			clutch = StartCoroutine(clutchTime());
 		}
 	}
 
@@ -808,6 +809,12 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void rematchButtonPressed()
 	{
+		// A clutch time still waiting for balls would otherwise end the new game.
+		if (clutch != null)
+		{
+			StopCoroutine(clutch);
+		}
+
 		ResetGame();
 		Time.timeScale = 1;
 		ballsActive = 0;
@@ -936,6 +943,12 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void quitButtonPressed()
 	{
+		// A clutch time still waiting for balls would otherwise end the game after the menu shows.
+		if (clutch != null)
+		{
+			StopCoroutine(clutch);
+		}
+
 		Time.timeScale = 1;
 		audioManager.buttonClickSFX.Play();
 		audioManager.largeCrowd.Stop();

@@ -92,7 +92,8 @@ public class LevelDisplay : MonoBehaviour
 
             // Reaching the threshold grants a level and one credit. XP resets to 0 and the next
             // threshold is fetched for the level reached, so the gain can carry across several levels.
-            if (xpAmount == nextLevel)
+            // On the last level (no threshold after it) XP goes on, a credit every 100.
+            if (xpAmount == nextLevel && GetNextLevel(playerLevel + 1) > 0)
             {
                 audioManager.levelUpSFX.Play();
                 audioManager.CrowdCheer();

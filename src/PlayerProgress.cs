@@ -112,8 +112,9 @@ public class PlayerProgress : MonoBehaviour
 		playerXP += xp; // add the xp gained
 
 		// A gain can cross several levels and the excess carries over. With thresholds of 25 and
-		// 50, 0 + 110 leaves 35 XP at level 2.
-		while((int)playerXP >= nextLevel[(int)playerLevel]) // while the xp reaches the next rank, increase the rank
+		// 50, 0 + 110 leaves 35 XP at level 2. The last level in the table is the highest: XP goes
+		// on adding up there.
+		while((int)playerLevel < nextLevel.Length - 1 && (int)playerXP >= nextLevel[(int)playerLevel]) // while the xp reaches the next rank, increase the rank
 		{
 			playerXP -= nextLevel[(int)playerLevel];
 			playerLevel += 1;
@@ -132,12 +133,12 @@ public class PlayerProgress : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the nextLevel variable of a level.
+	/// Returns the nextLevel variable of a level, or 0 past the last level in the table.
 	/// </summary>
 	/// <returns>The level.</returns>
 	private int returnLevel(int level)
 	{
-		return nextLevel[level]; // returns the next level value
+		return level < nextLevel.Length ? nextLevel[level] : 0; // returns the next level value
 	}
 
 	/// <summary>
@@ -157,6 +158,7 @@ public class PlayerProgress : MonoBehaviour
 		// Level display, ads and purchases all add credits here, and the total is saved
 		// immediately.
 		credits += amount;
+		creditText.text = "CHOOSE  A  CARD!";
 		creditAmountText.text = "CREDITS: " + credits.ToString();
 		globalCreditAmountText.text = "CREDITS: " + credits.ToString();
 		ObscuredPrefs.SetInt("creditAmount",credits);

@@ -24,6 +24,10 @@ public class ShotAngleArrow : MonoBehaviour {
 						if(gameManager.gameMode == GameManager.GameMode.knockout && touch.position.x > Screen.width/2 || gameManager.gameMode != GameManager.GameMode.knockout) {
 							touchVector = player.touchPoint - touch.position;
 							touchDistance = touchVector.magnitude;
+							// A finger on the start point gives no angle: the arrow keeps the last one.
+							if(touchDistance == 0) {
+								continue;
+							}
 							shotAngle = touchVector/touchDistance;
 							shotAnglePercentage = 57.29578f * Mathf.Atan(shotAngle.y/shotAngle.x) * -1;
 							// Each quadrant case sets the z rotation to -(90 - angle). At 90° the
@@ -52,6 +56,10 @@ public class ShotAngleArrow : MonoBehaviour {
 						if(gameManager.gameMode == GameManager.GameMode.knockout && touch.position.x < Screen.width/2 || gameManager.gameMode != GameManager.GameMode.knockout) {
 							touchVector = player.touchPoint - touch.position;
 							touchDistance = touchVector.magnitude;
+							// A finger on the start point gives no angle: the arrow keeps the last one.
+							if(touchDistance == 0) {
+								continue;
+							}
 							shotAngle = touchVector/touchDistance;
 							// Unlike the left-side case, no sign flip is applied here. The
 							// right-side drag vector already gives a positive angle for a drag

@@ -10,6 +10,7 @@ public class Uniform : MonoBehaviour
     public Animator animator;
 
     private RuntimeAnimatorController uniformInstance;
+    private Coroutine loading;
 
     void Awake()
     {
@@ -28,7 +29,12 @@ public class Uniform : MonoBehaviour
 
     public void equipUniform(string uniformName)
     {
-        StartCoroutine(LoadNewUniform(uniformName));
+        // A load still waiting is stopped, so it can't show its older uniform after this one.
+        if (loading != null)
+        {
+            StopCoroutine(loading);
+        }
+        loading = StartCoroutine(LoadNewUniform(uniformName));
         // The key is saved right after the load starts, so Awake reloads this uniform next time.
         ObscuredPrefs.SetString("UniformEquipped", uniformName);
     }

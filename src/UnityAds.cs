@@ -188,8 +188,11 @@ public class UnityAds : MonoBehaviour
 			adComplete ();
 			break;
 		case ShowResult.Skipped:
-			break;
 		case ShowResult.Failed:
+			// Brings back what ButtonAction hid, so the player can go on or take the offer again.
+			watchAdButton.SetActive(true);
+			gameManager.menu.gameOverScreen.SetActive(true);
+			gameManager.menu.nextCredit.SetActive(gameManager.myRival.gameObject.activeSelf);
 			break;
 		}
 	}

@@ -288,6 +288,7 @@ public class ProgressTests : SceneTest
 	[Theory]
 	[InlineData(49, 99, "50", "0/100 XP", "BENCH PLAYER", 1, "TAP TO VISIT THE CARD SHOP!")]
 	[InlineData(0, 10, "0", "11/100 XP", "ROOKIE", 0, "89 XP UNTIL NEXT CREDIT")]
+	[InlineData(549, 99, "549", "100/100 XP", "HALL OF FAMER", 1, "TAP TO VISIT THE CARD SHOP!")]
 	public void GameXPFillsTheLevelAndGivesCredits(int level, int xp, string levelShown, string xpShown, string rank, int credits, string nextCredit)
 	{
 		ObscuredPrefs.SetInt("playerLevel", level);
@@ -376,6 +377,20 @@ public class ProgressTests : SceneTest
 		Boot();
 		StreakGame(false);
 		Assert.Equal("WATCH  AD  FOR  15  XP", Shown("Watch Ad"));
+
+		// A skipped ad gives nothing and brings back the game over screen and the offer.
+		Advertisement.result = ShowResult.Skipped;
+		try
+		{
+			host.Press("Watch Ad Button");
+		}
+		finally
+		{
+			Advertisement.result = ShowResult.Finished;
+		}
+		Assert.Equal("GAME OVER", Shown("Game Over"));
+		Assert.Equal("0/100 XP", Shown("My Rival Level XP"));
+
 		host.Press("Watch Ad Button");
 		Assert.Null(Shown("Game Over"));
 		host.Wait(2.5f);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's ads SDK: ready unless a test clears Advertisement.ready, and a shown ad plays nothing and reports it was watched to the end.
+// Stand-in for Unity's ads SDK: ready unless a test clears Advertisement.ready, and a shown ad plays nothing and reports it was watched to the end, or the result a test sets.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -6,6 +6,7 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		public static bool ready = true;
+		public static ShowResult result = ShowResult.Finished;
 
 		public static bool IsReady(string placementId = null)
 		{
@@ -18,7 +19,7 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			options.resultCallback(ShowResult.Finished);
+			options.resultCallback(result);
 		}
 	}
 
