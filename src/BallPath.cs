@@ -48,9 +48,8 @@ public class BallPath : MonoBehaviour {
             player.shotAngle = player.touchVector / player.touchDistance;
         }
 
-        // 57.29578 converts radians to degrees. Multiplying by shotDirection makes the angle read
-        // positive for either facing.
-        shotAnglePercentage = (57.29578f * Mathf.Atan(player.shotAngle.y / player.shotAngle.x)) * player.shotDirection;
+        // Multiplying by shotDirection makes the angle read positive for either facing.
+        shotAnglePercentage = (Mathf.Rad2Deg * Mathf.Atan(player.shotAngle.y / player.shotAngle.x)) * player.shotDirection;
 
         // A drag pointing backwards and downward clamps the angle to 0; one pointing backwards and
         // upward clamps it to straight up and hides the path.

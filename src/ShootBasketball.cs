@@ -273,21 +273,21 @@ public class ShootBasketball : MonoBehaviour {
 		touchVector = touchPoint - releasePoint;
 		touchDistance = touchVector.magnitude;
 		shotAngle = touchVector/touchDistance;
-		// 57.29578 converts radians to degrees. Multiplying by shotDirection makes a drag back and
-		// down read as a positive angle for either side.
-		shotAnglePercentage = 57.29578f * Mathf.Atan(shotAngle.y/shotAngle.x) * shotDirection;
+		// Multiplying by shotDirection makes a drag back and down read as a positive angle for either
+		// side.
+		shotAnglePercentage = Mathf.Rad2Deg * Mathf.Atan(shotAngle.y/shotAngle.x) * shotDirection;
 
 		if(isAI) {
 			if(gameManager.gameMode == GameManager.GameMode.knockout) {
 				if(shotDirection == -1) {
 					AIShotAngle = Random.Range(AIShotAngleMin, AIShotAngleMax);
-					shotAngle = new Vector3((-Mathf.Cos((AIShotAngle) * 0.0174532924F)), (Mathf.Sin((AIShotAngle) * 0.0174532924F)), 1);
+					shotAngle = new Vector3(-Mathf.Cos(AIShotAngle * Mathf.Deg2Rad), Mathf.Sin(AIShotAngle * Mathf.Deg2Rad), 1);
 				} else if (shotDirection == 1) {
 					AIShotAngle = Random.Range(AIShotAngleMin, AIShotAngleMax);
-					shotAngle = new Vector3((Mathf.Cos((AIShotAngle) * 0.0174532924F)), (Mathf.Sin((AIShotAngle) * 0.0174532924F)), 1);
+					shotAngle = new Vector3(Mathf.Cos(AIShotAngle * Mathf.Deg2Rad), Mathf.Sin(AIShotAngle * Mathf.Deg2Rad), 1);
 				}
 			}
-			shotAnglePercentage = 57.29578f * Mathf.Atan(shotAngle.y/shotAngle.x) * shotDirection;
+			shotAnglePercentage = Mathf.Rad2Deg * Mathf.Atan(shotAngle.y/shotAngle.x) * shotDirection;
 		} else {
 			if(shotDirection == -1) {
 				// A drag toward the basket and upward fires with a zero vector, so the ball has no
@@ -368,7 +368,7 @@ public class ShootBasketball : MonoBehaviour {
 		touchVector = touchPoint - touchPosition;
 		touchDistance = touchVector.magnitude;
 		shotAngle = touchVector/touchDistance;
-		shotAnglePercentage = 57.29578f * Mathf.Atan(shotAngle.y/shotAngle.x) * shotDirection;
+		shotAnglePercentage = Mathf.Rad2Deg * Mathf.Atan(shotAngle.y/shotAngle.x) * shotDirection;
 
 		if(shotDirection == -1) {
 			if(releasePoint.x < touchPoint.x && releasePoint.y > touchPoint.y) {
@@ -449,12 +449,12 @@ public class ShootBasketball : MonoBehaviour {
 					}
 				}
 			}
-			shotAnglePercentage = 57.29578f * Mathf.Atan(shotAngle.y/shotAngle.x) * shotDirection;
+			shotAnglePercentage = Mathf.Rad2Deg * Mathf.Atan(shotAngle.y/shotAngle.x) * shotDirection;
 		} else {
 			if(shotDirection == -1) {
-				shotAngle = new Vector3((-Mathf.Cos((gameManager.horseShots.horseShots[shotNumber].shotAngle) * 0.0174532924F)), (Mathf.Sin((gameManager.horseShots.horseShots[shotNumber].shotAngle) * 0.0174532924F)), 1);
+				shotAngle = new Vector3(-Mathf.Cos(gameManager.horseShots.horseShots[shotNumber].shotAngle * Mathf.Deg2Rad), Mathf.Sin(gameManager.horseShots.horseShots[shotNumber].shotAngle * Mathf.Deg2Rad), 1);
 			} else if (shotDirection == 1) {
-				shotAngle = new Vector3((Mathf.Cos((gameManager.horseShots.horseShots[shotNumber].shotAngle) * 0.0174532924F)), (Mathf.Sin((gameManager.horseShots.horseShots[shotNumber].shotAngle) * 0.0174532924F)), 1);
+				shotAngle = new Vector3(Mathf.Cos(gameManager.horseShots.horseShots[shotNumber].shotAngle * Mathf.Deg2Rad), Mathf.Sin(gameManager.horseShots.horseShots[shotNumber].shotAngle * Mathf.Deg2Rad), 1);
 			}
 			if (name == "MyRival") {
 				if((gameManager.myRival.player == 1 && gameManager.scoreboard.P1OnFire) || (gameManager.myRival.player == 2 && gameManager.scoreboard.P2OnFire)) {

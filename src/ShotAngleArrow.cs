@@ -29,7 +29,7 @@ public class ShotAngleArrow : MonoBehaviour {
 								continue;
 							}
 							shotAngle = touchVector/touchDistance;
-							shotAnglePercentage = 57.29578f * Mathf.Atan(shotAngle.y/shotAngle.x) * -1;
+							shotAnglePercentage = Mathf.Rad2Deg * Mathf.Atan(shotAngle.y/shotAngle.x) * -1;
 							// Each quadrant case sets the z rotation to -(90 - angle). At 90° the
 							// arrow points straight up, and at 0° it lies flat toward the basket.
 							if(touch.position.x < player.touchPoint.x && touch.position.y > player.touchPoint.y) {
@@ -64,7 +64,7 @@ public class ShotAngleArrow : MonoBehaviour {
 							// Unlike the left-side case, no sign flip is applied here. The
 							// right-side drag vector already gives a positive angle for a drag
 							// back and down.
-							shotAnglePercentage = 57.29578f * Mathf.Atan(shotAngle.y/shotAngle.x);
+							shotAnglePercentage = Mathf.Rad2Deg * Mathf.Atan(shotAngle.y/shotAngle.x);
 							if(touch.position.x > player.touchPoint.x && touch.position.y > player.touchPoint.y) {
 								shotAnglePercentage = 0;
 								transform.localEulerAngles = new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y, (90 - shotAnglePercentage) * -1);
