@@ -115,8 +115,8 @@ public class BallPath : MonoBehaviour {
 
             else if (gameManager.gameMode == GameManager.GameMode.streak)
             {
-                if((int)gameManager.scoreboard.P2Score < 50)
-                    segmentCount = (int)(Mathf.Round((player.transform.position.x + 3.25f) / 6.5f * (90 - (int)gameManager.scoreboard.P2Score / 2)) + 10);
+                if(gameManager.scoreboard.P2Score < 50)
+                    segmentCount = (int)(Mathf.Round((player.transform.position.x + 3.25f) / 6.5f * (90 - gameManager.scoreboard.P2Score / 2)) + 10);
 
                 else
                     segmentCount = (int)(Mathf.Round((player.transform.position.x + 3.25f) / 6.5f * 65) + 10);
@@ -145,8 +145,8 @@ public class BallPath : MonoBehaviour {
 
             else if (gameManager.gameMode == GameManager.GameMode.streak)
             {
-                if((int)gameManager.scoreboard.P1Score < 50)
-                    segmentCount = (int)(Mathf.Round(Mathf.Abs(player.transform.position.x - 3.25f) / 6.5f * (90 - (int)gameManager.scoreboard.P1Score / 2)) + 10);
+                if(gameManager.scoreboard.P1Score < 50)
+                    segmentCount = (int)(Mathf.Round(Mathf.Abs(player.transform.position.x - 3.25f) / 6.5f * (90 - gameManager.scoreboard.P1Score / 2)) + 10);
 
                 else
                     segmentCount = (int)(Mathf.Round(Mathf.Abs(player.transform.position.x - 3.25f) / 6.5f * 65) + 10);

@@ -161,8 +161,8 @@ public class CardObject : MonoBehaviour
                     cardShop.shopButtonText.text = "UNLOCK UNIFORM";
 
                     // A cost of 0 or less leaves the previous credit text in place.
-                    if ((int)cardShop.cardObject.itemCost == 1) { cardShop.creditText.text = "1  CREDIT  TO  UNLOCK"; }
-                    else if ((int)cardShop.cardObject.itemCost > 1) { cardShop.creditText.text = cardShop.cardObject.itemCost.ToString() + "  CREDITS  TO  UNLOCK"; }
+                    if (cardShop.cardObject.itemCost == 1) { cardShop.creditText.text = "1  CREDIT  TO  UNLOCK"; }
+                    else if (cardShop.cardObject.itemCost > 1) { cardShop.creditText.text = cardShop.cardObject.itemCost.ToString() + "  CREDITS  TO  UNLOCK"; }
                 }
                 else
                 {
@@ -176,8 +176,8 @@ public class CardObject : MonoBehaviour
             {
                 cardShop.shopButtonText.text = "UNLOCK ITEM";
 
-                if ((int)cardShop.cardObject.itemCost == 1) { cardShop.creditText.text = "1  CREDIT  TO  UNLOCK"; }
-                else if ((int)cardShop.cardObject.itemCost > 1) { cardShop.creditText.text = cardShop.cardObject.itemCost.ToString() + "  CREDITS  TO  UNLOCK"; }
+                if (cardShop.cardObject.itemCost == 1) { cardShop.creditText.text = "1  CREDIT  TO  UNLOCK"; }
+                else if (cardShop.cardObject.itemCost > 1) { cardShop.creditText.text = cardShop.cardObject.itemCost.ToString() + "  CREDITS  TO  UNLOCK"; }
             }
             else
             {

@@ -303,9 +303,7 @@ public class GameManager : MonoBehaviour
 			// numbered 1OT, 2OT and so on, and EndPeriod is raised again rather than EndGame.
 			if (quarters == 1)
 			{
-				// Scores are compared after casting to int because P1Score and P2Score are read
-				// through an int conversion here.
-				if ((int)scoreboard.P1Score == (int)scoreboard.P2Score)
+				if (scoreboard.P1Score == scoreboard.P2Score)
 				{
 					currentOT++;
 					currentQuarterText.text = currentOT.ToString() + "OT";
@@ -325,7 +323,7 @@ public class GameManager : MonoBehaviour
 					// victoryText during EndGame see the previous value.
 					EndGame();
 
-					if ((int)scoreboard.P1Score > (int)scoreboard.P2Score)
+					if (scoreboard.P1Score > scoreboard.P2Score)
 					{
 						victoryText.text = TeamNameDisplay1.text + " WINS!";
 					}
@@ -343,7 +341,7 @@ public class GameManager : MonoBehaviour
 				{
 					EndPeriod();
 				}
-				else if ((int)scoreboard.P1Score == (int)scoreboard.P2Score)
+				else if (scoreboard.P1Score == scoreboard.P2Score)
 				{
 					currentOT++;
 					currentQuarterText.text = currentOT.ToString() + "OT";
@@ -361,7 +359,7 @@ public class GameManager : MonoBehaviour
 
 					EndGame();
 
-					if ((int)scoreboard.P1Score > (int)scoreboard.P2Score)
+					if (scoreboard.P1Score > scoreboard.P2Score)
 					{
 						victoryText.text = TeamNameDisplay1.text + " WINS!";
 					}
@@ -379,7 +377,7 @@ public class GameManager : MonoBehaviour
 				{
 					EndPeriod();
 				}
-				else if ((int)scoreboard.P1Score == (int)scoreboard.P2Score)
+				else if (scoreboard.P1Score == scoreboard.P2Score)
 				{
 					currentOT++;
 					currentQuarterText.text = currentOT.ToString() + "OT";
@@ -397,7 +395,7 @@ public class GameManager : MonoBehaviour
 
 					EndGame();
 
-					if ((int)scoreboard.P1Score > (int)scoreboard.P2Score)
+					if (scoreboard.P1Score > scoreboard.P2Score)
 					{
 						victoryText.text = TeamNameDisplay1.text + " WINS!";
 					}

@@ -82,7 +82,7 @@ public class PlayerProgress : MonoBehaviour
 		{
 			credits = ObscuredPrefs.GetInt("creditAmount");
 
-			if((int)credits == 0)
+			if(credits == 0)
 			{
 				// Shows the XP remaining to the next multiple of 100, using the stored XP. For
 				// example, 250 XP shows 50.
@@ -96,7 +96,7 @@ public class PlayerProgress : MonoBehaviour
 			globalCreditAmountText.text = "CREDITS: " + credits.ToString();
 		}
 
-		UpdateXP((int)playerLevel,(int)playerXP,nextLevel[(int)playerLevel],rankName[(int)playerLevel],0); // send the xp and level to the xp bar
+		UpdateXP(playerLevel,playerXP,nextLevel[playerLevel],rankName[playerLevel],0); // send the xp and level to the xp bar
 	}
 
 	/// <summary>
@@ -107,21 +107,21 @@ public class PlayerProgress : MonoBehaviour
 	{
 		// Fired before the XP is added, so listeners get the old level and XP plus the gain and
 		// can animate from there.
-		GainXP((int)playerLevel,(int)playerXP,nextLevel[(int)playerLevel],rankName[(int)playerLevel],xp);
+		GainXP(playerLevel,playerXP,nextLevel[playerLevel],rankName[playerLevel],xp);
 
 		playerXP += xp; // add the xp gained
 
 		// A gain can cross several levels and the excess carries over. With thresholds of 25 and
 		// 50, 0 + 110 leaves 35 XP at level 2. The last level in the table is the highest: XP goes
 		// on adding up there.
-		while((int)playerLevel < nextLevel.Length - 1 && (int)playerXP >= nextLevel[(int)playerLevel]) // while the xp reaches the next rank, increase the rank
+		while(playerLevel < nextLevel.Length - 1 && playerXP >= nextLevel[playerLevel]) // while the xp reaches the next rank, increase the rank
 		{
-			playerXP -= nextLevel[(int)playerLevel];
+			playerXP -= nextLevel[playerLevel];
 			playerLevel += 1;
 		}
 		// Saved on every gain, whether or not a level was reached.
-		ObscuredPrefs.SetInt("playerXP",(int)playerXP); // store the new xp amount
-		ObscuredPrefs.SetInt("playerLevel",(int)playerLevel); // store the new level
+		ObscuredPrefs.SetInt("playerXP",playerXP); // store the new xp amount
+		ObscuredPrefs.SetInt("playerLevel",playerLevel); // store the new level
 	}
 
 	/// <summary>
@@ -129,7 +129,7 @@ public class PlayerProgress : MonoBehaviour
 	/// </summary>
 	private void updateXP()
 	{
-		UpdateXP((int)playerLevel,(int)playerXP,nextLevel[(int)playerLevel],rankName[(int)playerLevel],0); // send the xp and level to the xp bar
+		UpdateXP(playerLevel,playerXP,nextLevel[playerLevel],rankName[playerLevel],0); // send the xp and level to the xp bar
 	}
 
 	/// <summary>
@@ -178,7 +178,7 @@ public class PlayerProgress : MonoBehaviour
 		if(credits >= cost)
 		{
 			credits -= cost;
-			if((int)credits == 0)
+			if(credits == 0)
 			{
 				creditText.text = "NO  MORE  CREDITS!" + '\n' + (100 - (ObscuredPrefs.GetInt("playerXP") % 100)).ToString() + "  XP  UNTIL  NEXT  CREDIT";
 			}

@@ -383,7 +383,7 @@ public class Scoreboard : MonoBehaviour
 			}
 			else
 			{
-				won = score > (gameManager.myRival.player == 1 ? (int)P2Score : (int)P1Score);
+				won = score > (gameManager.myRival.player == 1 ? P2Score : P1Score);
 			}
 
 			string recordKey = won ? "careerWins" : "careerLosses";

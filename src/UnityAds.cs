@@ -310,7 +310,7 @@ public class UnityAds : MonoBehaviour
 				watchAdButton.SetActive (true);
 
 				if (doubleXP) {
-					watchAdText.text = "YOU EARNED " + (int)gainedXP*2 + "  XP!  TAP  TO  VISIT  THE  CARD  SHOP";
+					watchAdText.text = "YOU EARNED " + gainedXP*2 + "  XP!  TAP  TO  VISIT  THE  CARD  SHOP";
 				}
 
 				else if (rewardXP) {
@@ -412,7 +412,7 @@ public class UnityAds : MonoBehaviour
 		}
 
 		else if (doubleXP) {
-			AddXP ((int)gainedXP*2);
+			AddXP (gainedXP*2);
 		}
 
 		else if (rewardXP) {
@@ -514,7 +514,7 @@ public class UnityAds : MonoBehaviour
 			TimeSpan diff = currentTime.Subtract (rewardTime);
 
 			if (diff.TotalMinutes > adWaitTime) {
-				if ((int)gainedXP > 5 && (int)gainedXP < 25) {
+				if (gainedXP > 5 && gainedXP < 25) {
 					int rng = UnityEngine.Random.Range (0, 3);
 
 					if (rng <= 1) {
