@@ -1995,9 +1995,7 @@ public class GameManager : MonoBehaviour
 				yield return new WaitForSeconds(2.0f);
 			}
 
-			int tempDirection = Random.Range(0, 2);
-
-			if (tempDirection == 0)
+			if (Random.Range(0, 2) == 0)
 			{
 				player.shotDirection = horseShots.horseShots[shotNumber].shotDirection;
 				player.gameObject.transform.position = new Vector3(horseShots.horseShots[shotNumber].position, 0.0f, 0.0f);

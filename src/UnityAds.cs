@@ -508,8 +508,7 @@ public class UnityAds : MonoBehaviour
 		currentTime = System.DateTime.Now;
 
 		if (PlayerPrefs.HasKey ("adShown")) {
-			long temp = Convert.ToInt64(PlayerPrefs.GetString("adShown"));
-			rewardTime = DateTime.FromBinary(temp);
+			rewardTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("adShown")));
 
 			TimeSpan diff = currentTime.Subtract (rewardTime);
 
@@ -556,8 +555,7 @@ public class UnityAds : MonoBehaviour
 
 		if (rewardXP || doubleXP) {
 			if (PlayerPrefs.HasKey ("creditRewarded")) {
-				long temp = Convert.ToInt64(PlayerPrefs.GetString("creditRewarded"));
-				rewardTime = DateTime.FromBinary(temp);
+				rewardTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("creditRewarded")));
 
 				TimeSpan diff = currentTime.Subtract (rewardTime);
 
